@@ -1,0 +1,13 @@
+namespace ProteomeDiscovererPepXml
+{
+	public enum ModificationParameterType
+	{
+		Unrecognised,
+		AminoAcid,
+		Terminal,
+		/// <summary>
+		/// One parameter that holds every modification of the search.
+		/// </summary>
+		CompleteSummary
+	}
+}
