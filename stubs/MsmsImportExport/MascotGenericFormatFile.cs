@@ -38,11 +38,14 @@ namespace MsmsImportExport
                     entries.Add(MascotGenericFormatEntry.FromFields(fields));
                     fields = null;
                 }
-                else if (fields != null && trimmedLine.IndexOf('=') > 0)
+                else if (fields != null)
                 {
                     // Peak lines have no '='.
                     var separator = trimmedLine.IndexOf('=');
-                    fields[trimmedLine.Substring(0, separator)] = trimmedLine.Substring(separator + 1);
+                    if (separator > 0)
+                    {
+                        fields[trimmedLine.Substring(0, separator)] = trimmedLine.Substring(separator + 1);
+                    }
                 }
             }
             return new MascotGenericFormatFile(entries);

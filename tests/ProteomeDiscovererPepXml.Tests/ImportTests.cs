@@ -112,7 +112,7 @@ namespace ProteomeDiscovererPepXml.Tests
         [InlineData("AMK", "unambiguous amino acids", 2, 147.0354, 2, 147.0354)]
         [InlineData("GXK", "more than 2 modifications", 2, 131.04049, 2, 15.995, 2, 15.995)]
         [InlineData("GXK", "Unable to interpret the modifications on X", 2, 131.04049, 2, 50.0)]
-        public void RejectsModificationsThatFitNoResidue(string peptide, string message, params double[] positionsAndMasses)
+        public void RejectsModificationsItCannotInterpret(string peptide, string message, params double[] positionsAndMasses)
         {
             var path = files.Write("run", "Mascot", ambiguityParameters, Hit(peptide, "ionscore", Modifications("", positionsAndMasses)));
 
