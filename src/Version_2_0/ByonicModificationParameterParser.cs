@@ -33,13 +33,13 @@ namespace ProteomeDiscovererPepXml.Version_2_0
             IList<TerminalModificationDefinition> terminalModifications)
         {
             // Entries are split on ';'. Those starting with '%' are skipped, and text from '|'
-            // onward is cut off; an entry without '|' makes Substring throw.
+            // onward is cut off; an entry without '|' is kept whole.
             var modLines = parameterValue
                 .Split(new [] {';'})
                 .Where(x => !string.IsNullOrEmpty(x))
                 .Select(x => x.Trim())
                 .Where(x => x.FirstOrDefault() != '%')
-                .Select(x => x.Substring(0, x.IndexOf('|')).Trim())
+                .Select(x => x.Split('|')[0].Trim())
                 .ToList();
             var modRegexMatches = modLines
                 .Select(x => singleModificationSummaryFormat.Match(x))

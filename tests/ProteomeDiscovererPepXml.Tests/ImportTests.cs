@@ -70,6 +70,7 @@ namespace ProteomeDiscovererPepXml.Tests
         [InlineData(true, "Mascot", "DynModification_1", oxidationElement)]
         [InlineData(true, "MS Amanda", "DynMod_1", oxidationElement)]
         [InlineData(true, "PMI-Byonic", "ModificationsText", "Oxidation / +15.9994 @ M | common1; % not a modification")]
+        [InlineData(true, "PMI-Byonic", "ModificationsText", "Oxidation / +15.9994 @ M; ")]
         public void ReadsTheModificationsOfEachSearchEngine(bool version2, string engine, string parameterName, string parameterValue)
         {
             var path = files.Write("run", engine, Parameter(parameterName, parameterValue),
