@@ -43,31 +43,34 @@ namespace ProteomeDiscovererPepXml
         private static IEnumerable<IDictionary<string, object>> ImportFrom(ProteomeDiscovererVersion version)
         {
             // Multiple files may be chosen; each one is read by its own reader.
-            var openFileDialog = new OpenFileDialog
+            using (var openFileDialog = new OpenFileDialog
             {
                 Filter                   = @"PepXml files (*.pep.xml)|*.pep.xml|(*.xml)|*.xml|All files (*.*)|*.*",
                 Multiselect              = true,
                 SupportMultiDottedExtensions = true,
                 Title                    = @"Import Search Results"
-            };
-
-            // A null return means the user cancelled, which is different from an empty result.
-            if (openFileDialog.ShowDialog() != DialogResult.OK)
+            })
             {
-                // Cancelled
-                return null;
+                // A null return means the user cancelled, which is different from an empty result.
+                if (openFileDialog.ShowDialog() != DialogResult.OK)
+                {
+                    // Cancelled
+                    return null;
+                }
+
+                using (var progress = new ReaderProgress())
+                {
+                    // MGF file prompts are marshalled onto the progress UI thread so dialogs are created
+                    // on a UI thread.
+                    var invoker  = new InvokeOnControlThread(progress);
+
+                    var reader = new MultiFileReader(file => new PepXmlReaderWithProgress(version, new PepXmlFileInfo(file), new UseFindMgfFileDialog(invoker)), openFileDialog.FileNames);
+                    // The reader is executed under the progress UI before its hits are returned.
+                    progress.Run(reader);
+
+                    return reader.Hits;
+                }
             }
-
-            var progress = new ReaderProgress();
-            // MGF file prompts are marshalled onto the progress UI thread so dialogs are created
-            // on a UI thread.
-            var invoker  = new InvokeOnControlThread(progress);
-
-            var reader = new MultiFileReader(file => new PepXmlReaderWithProgress(version, new PepXmlFileInfo(file), new UseFindMgfFileDialog(invoker)), openFileDialog.FileNames);
-            // The reader is executed under the progress UI before its hits are returned.
-            progress.Run(reader);
-
-            return reader.Hits;
         }
     }
 }
