@@ -23,9 +23,9 @@ namespace ProteomeDiscovererPepXml
         {
             // Starts empty, so if every parser yields nothing, an empty list is returned.
             var longestSoFar = Enumerable.Empty<PepXmlModification>().ToList();
-            foreach (var asAbstractParser in parsers)
+            foreach (var parser in parsers)
             {
-                var current = asAbstractParser.Parse(allParameters).ToList();
+                var current = parser.Parse(allParameters).ToList();
 
                 // Strictly greater: on a tie the parser enumerated earlier wins.
                 if (current.Count > longestSoFar.Count)

@@ -73,7 +73,7 @@ namespace ProteomeDiscovererPepXml
         {
             int startScanNumber = (int)spectrumQuery.RequiredAttributeAsNumber(startScanAttribute);
             int chargeState = (int)spectrumQuery.RequiredAttributeAsNumber(assumedChargeAttribute);
-            double precursorMHPlusMass = spectrumQuery.RequiredAttributeAsNumber(precursorNeutralMassAttribute);
+            double precursorMass = spectrumQuery.RequiredAttributeAsNumber(precursorNeutralMassAttribute);
 
             MassCharge precursorMassCharge;
             TimeSpan retentionTime;
@@ -82,12 +82,12 @@ namespace ProteomeDiscovererPepXml
             // despite the "_sec" name. Later versions treat it as neutral mass in seconds.
             if (version == ProteomeDiscovererVersion.OnePointFour)
             {
-                precursorMassCharge = MassCharge.FromMHPlus(precursorMHPlusMass, chargeState);
+                precursorMassCharge = MassCharge.FromMHPlus(precursorMass, chargeState);
                 retentionTime = TimeSpan.FromMinutes(spectrumQuery.RequiredAttributeAsNumber(retentionTimeInSecondsAttribute));
             }
             else
             {
-                precursorMassCharge = MassCharge.FromMolecularMass(precursorMHPlusMass, chargeState);
+                precursorMassCharge = MassCharge.FromMolecularMass(precursorMass, chargeState);
                 retentionTime = TimeSpan.FromSeconds(spectrumQuery.RequiredAttributeAsNumber(retentionTimeInSecondsAttribute));
             }
             return new QueryMatchingDetails(startScanNumber, precursorMassCharge, chargeState, retentionTime);

@@ -223,9 +223,9 @@ namespace ProteomeDiscovererPepXml
             }
 
             // Calculate offset due to use of the residue mass that PD used, while keeping precision
-            var actualAminoAcidQuantization = supposedModification.ModifiedMass - aminoAcidFromSequence.MassUsedByProteomeDiscoverer;
+            var modificationDeltaMass = supposedModification.ModifiedMass - aminoAcidFromSequence.MassUsedByProteomeDiscoverer;
 
-            var actualModification = modificationTable.GetModification(actualAminoAcid.Symbol, actualAminoAcidQuantization);
+            var actualModification = modificationTable.GetModification(actualAminoAcid.Symbol, modificationDeltaMass);
             if (actualModification == null)
             {
                 return null;

@@ -35,13 +35,13 @@ namespace ProteomeDiscovererPepXml
             // value other than 1.4 takes the later-version branch.
             if (version == ProteomeDiscovererVersion.OnePointFour)
             {
-                var mscoreModificationParsers = new SearchSummaryParametersParser(new Version_1_4.MascotModificationParameterParser());
+                var mascotModificationParsers = new SearchSummaryParametersParser(new Version_1_4.MascotModificationParameterParser());
                 var sequestHtModificationParser = new SearchSummaryParametersParser(new Version_1_4.SequestHtModificationParameterParser());
                 var sequestModificationParsers = new SearchSummaryParametersParser(new Version_1_4.SequestModificationParameterParser());
                 // Engine names are looked up by exact, case-sensitive key, so each spelling that
                 // appears in exports needs its own entry. Several keys share one parser instance.
-                parsers.Add("Mascot", mscoreModificationParsers);
-                parsers.Add("MASCOT", mscoreModificationParsers);
+                parsers.Add("Mascot", mascotModificationParsers);
+                parsers.Add("MASCOT", mascotModificationParsers);
                 parsers.Add("SequestHT", sequestHtModificationParser);
                 parsers.Add("SEQUEST", sequestModificationParsers);
             }
