@@ -22,7 +22,7 @@ namespace ProteomeDiscovererPepXml
         public IEnumerable<PepXmlModification> Parse(IDictionary<string, string> allParameters)
         {
             // Starts empty, so if every parser yields nothing, an empty list is returned.
-            var longestSoFar = Enumerable.Empty<PepXmlModification>().ToList();
+            var longestSoFar = new List<PepXmlModification>();
             foreach (var parser in parsers)
             {
                 var current = parser.Parse(allParameters).ToList();

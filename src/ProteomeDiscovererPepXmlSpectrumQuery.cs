@@ -18,7 +18,7 @@ namespace ProteomeDiscovererPepXml
             : base(spectrumQueryElement)
         {
             // This is a reference comparison, so it holds only for that same version instance.
-            if((object)version == (object)ProteomeDiscovererVersion.OnePointFour)
+            if(version == ProteomeDiscovererVersion.OnePointFour)
             {
                 // For this version the neutral mass attribute is read as an MH+ value, and the
                 // retention time as minutes.

@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 
 using MsmsImportExport;
 
-using ProteomeDiscovererPepXml;
 using System.ComponentModel.Composition;
 using System.Windows.Forms;
 
